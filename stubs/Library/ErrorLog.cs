@@ -42,7 +42,8 @@ namespace BLSoft
 
         public static void Log(ErrorLogType type, string message)
         {
-            string line = string.Format("{0} [{1}] {2}{3}", DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture), type, message, Environment.NewLine);
+            // Text read off the socket may carry NUL padding; a text log holds none.
+            string line = string.Format("{0} [{1}] {2}{3}", DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture), type, message.Replace("\0", string.Empty), Environment.NewLine);
             try
             {
                 lock (locker)
