@@ -25,10 +25,7 @@ namespace BLSoft
         /// <summary>
         /// The parent of Application.CommonAppDataPath, the same folder as Globals.dataDir.
         /// </summary>
-        public static string LogDirectory
-        {
-            get { return Path.Combine(Directory.CreateDirectory(Application.CommonAppDataPath).Parent.FullName, "logs"); }
-        }
+        public static readonly string LogDirectory = Path.Combine(Directory.CreateDirectory(Application.CommonAppDataPath).Parent.FullName, "logs");
 
         public static string CurrentLogFile
         {
