@@ -16,12 +16,12 @@ fi
 
 docs=()
 for f in "$@"; do docs+=("$(realpath "$f")"); done
-mono stubs/StatsFeed/bin/Debug/net48/StatsFeed.exe "$FEED_PORT" "$FEED_USER" "$FEED_PASSWORD" --ping 30 "${docs[@]}" &
+mono stubs/StatsFeed/bin/Debug/net48/StatsFeed.exe "$FEED_PORT" "$FEED_USER" "$FEED_PASSWORD" "${docs[@]}" &
 feed=$!
 trap 'kill $feed 2>/dev/null' EXIT
 
 # The program's settings.ini lies in the parent of Application.CommonAppDataPath.
-ini="/usr/share/DBUpdater/Stats Scores Reader/settings.ini"
+ini="/usr/share/DBUpdater/DBUpdater/settings.ini"
 mkdir -p "$(dirname "$ini")"
 python3 - "$ini" "$FEED_PORT" "$FEED_USER" "$FEED_PASSWORD" <<'PY'
 import os, sys

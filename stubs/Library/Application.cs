@@ -96,7 +96,7 @@ namespace BLSoft
         /// One section per product with the keys "Current Version", "Release Notes URL" and
         /// "Installer URL".
         /// </summary>
-        public static string UpdateListPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "updates.ini");
+        private static readonly string UpdateListPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "updates.ini");
 
         private static string Read(string product, string key)
         {

@@ -25,9 +25,9 @@ namespace BLSoft
         /// <summary>
         /// The parent of Application.CommonAppDataPath, the same folder as Globals.dataDir.
         /// </summary>
-        public static readonly string LogDirectory = Path.Combine(Directory.CreateDirectory(Application.CommonAppDataPath).Parent.FullName, "logs");
+        private static readonly string LogDirectory = Path.Combine(Directory.CreateDirectory(Application.CommonAppDataPath).Parent.FullName, "logs");
 
-        public static string CurrentLogFile
+        private static string CurrentLogFile
         {
             get { return Path.Combine(LogDirectory, DateTime.Now.ToString(DATE_FORMAT, CultureInfo.InvariantCulture) + ".log"); }
         }

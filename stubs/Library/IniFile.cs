@@ -9,11 +9,11 @@ namespace BLSoft
 {
     public class IniFile
     {
-        private readonly string path;
+        private readonly string m_path;
 
         public IniFile(string path)
         {
-            this.path = path;
+            m_path = path;
         }
 
         public string ReadValue(string section, string key, string defaultValue)
@@ -42,7 +42,7 @@ namespace BLSoft
 
         public void WriteValue(string section, string key, string value)
         {
-            List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
+            List<string> lines = File.Exists(m_path) ? new List<string>(File.ReadAllLines(m_path)) : new List<string>();
             int sectionLine = lines.FindIndex(l => l.Trim() == "[" + section + "]");
             if (sectionLine < 0)
             {
@@ -57,7 +57,7 @@ namespace BLSoft
                     if (KeyOf(lines[i]) == key)
                     {
                         lines[i] = key + "=" + value;
-                        File.WriteAllLines(path, lines);
+                        File.WriteAllLines(m_path, lines);
                         return;
                     }
                     if (lines[i].Trim().Length > 0)
@@ -65,7 +65,7 @@ namespace BLSoft
                 }
                 lines.Insert(insertAt, key + "=" + value);
             }
-            File.WriteAllLines(path, lines);
+            File.WriteAllLines(m_path, lines);
         }
 
         public void WriteValue(string section, string key, int value)
@@ -94,10 +94,10 @@ namespace BLSoft
         /// </summary>
         private string Find(string section, string key)
         {
-            if (!File.Exists(path))
+            if (!File.Exists(m_path))
                 return null;
             bool inSection = false;
-            foreach (string line in File.ReadAllLines(path))
+            foreach (string line in File.ReadAllLines(m_path))
             {
                 string trimmed = line.Trim();
                 if (trimmed.StartsWith("["))

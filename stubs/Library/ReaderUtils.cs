@@ -11,7 +11,7 @@ namespace ReaderUtils
 {
     public class AgentStatus
     {
-        private readonly string connectionString;
+        private readonly string m_connectionString;
 
         public string ModuleName { get; set; }
 
@@ -24,7 +24,7 @@ namespace ReaderUtils
 
         public AgentStatus(string server, int port, string database, string userid, string password)
         {
-            connectionString = string.Format("data source={0};user id={1};password={2};database={3};port={4};CharSet=utf8mb4;SSL Mode=None",
+            m_connectionString = string.Format("data source={0};user id={1};password={2};database={3};port={4};CharSet=utf8mb4;SSL Mode=None",
                 server, userid, password, database, port);
         }
 
@@ -33,11 +33,11 @@ namespace ReaderUtils
         /// </summary>
         public void HeartBeat(bool active, string message, int minutes)
         {
-            if (connectionString == null)
+            if (m_connectionString == null)
                 return;
             try
             {
-                using (MySqlConnection conn = new MySqlConnection(connectionString))
+                using (MySqlConnection conn = new MySqlConnection(m_connectionString))
                 using (MySqlCommand cmd = new MySqlCommand(@"INSERT INTO agent_heartbeat (module, active, message, intervalMinutes, beat) VALUES (@module, @active, @message, @minutes, NOW())
                     ON DUPLICATE KEY UPDATE active=@active, message=@message, intervalMinutes=@minutes, beat=NOW()", conn))
                 {
@@ -63,11 +63,11 @@ namespace ReaderUtils
             JSON
         }
 
-        private readonly MySqlConnection conn;
+        private readonly MySqlConnection m_conn;
 
         public SourceTracking(MySqlConnection conn)
         {
-            this.conn = conn;
+            m_conn = conn;
         }
 
         /// <summary>
@@ -76,12 +76,12 @@ namespace ReaderUtils
         /// </summary>
         public int GetSourceId(string name, string secondName, SourceType type, string url)
         {
-            bool opened = conn.State != ConnectionState.Open;
+            bool opened = m_conn.State != ConnectionState.Open;
             if (opened)
-                conn.Open();
+                m_conn.Open();
             try
             {
-                using (MySqlCommand cmd = new MySqlCommand("SELECT ID FROM sources WHERE name=@name AND secondName=@secondName AND type=@type", conn))
+                using (MySqlCommand cmd = new MySqlCommand("SELECT ID FROM sources WHERE name=@name AND secondName=@secondName AND type=@type", m_conn))
                 {
                     cmd.Parameters.AddWithValue("@name", name);
                     cmd.Parameters.AddWithValue("@secondName", secondName);
@@ -98,7 +98,7 @@ namespace ReaderUtils
             finally
             {
                 if (opened)
-                    conn.Close();
+                    m_conn.Close();
             }
         }
     }
@@ -114,13 +114,13 @@ namespace ReaderUtils
         /// <summary>
         /// The file under the Flow URL that holds the preferences.
         /// </summary>
-        public const string PREFERENCES_PATH = "preferences.txt";
+        private const string PREFERENCES_PATH = "preferences.txt";
 
-        private readonly string url;
+        private readonly string m_url;
 
         public FlowConnect(string url)
         {
-            this.url = url.Contains("://") ? url : "http://" + url;
+            m_url = url.Contains("://") ? url : "http://" + url;
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace ReaderUtils
             {
                 using (WebClient client = new WebClient())
                 {
-                    string text = client.DownloadString(url.TrimEnd('/') + "/" + PREFERENCES_PATH);
+                    string text = client.DownloadString(m_url.TrimEnd('/') + "/" + PREFERENCES_PATH);
                     foreach (string line in text.Split('\n'))
                     {
                         int eq = line.IndexOf('=');

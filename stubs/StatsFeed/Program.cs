@@ -1,6 +1,6 @@
 // Stand-in for the Stats datafeed server: the console program around StatsFeedServer.
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace StatsFeed
@@ -8,25 +8,16 @@ namespace StatsFeed
     class Program
     {
         /// <summary>
-        /// StatsFeed.exe PORT USERID PASSWORD [--ping SECONDS] [DOCUMENT.xml ...]
+        /// StatsFeed.exe PORT USERID PASSWORD [DOCUMENT.xml ...]
         /// </summary>
         static int Main(string[] args)
         {
             if (args.Length < 3)
             {
-                Console.WriteLine("usage: StatsFeed.exe PORT USERID PASSWORD [--ping SECONDS] [DOCUMENT.xml ...]");
+                Console.WriteLine("usage: StatsFeed.exe PORT USERID PASSWORD [DOCUMENT.xml ...]");
                 return 2;
             }
-            int pingSeconds = 30;
-            List<string> documents = new List<string>();
-            for (int i = 3; i < args.Length; i++)
-            {
-                if (args[i] == "--ping" && i + 1 < args.Length)
-                    pingSeconds = int.Parse(args[++i]);
-                else
-                    documents.Add(args[i]);
-            }
-            StatsFeedServer server = new StatsFeedServer(int.Parse(args[0]), args[1], args[2], documents, pingSeconds);
+            StatsFeedServer server = new StatsFeedServer(int.Parse(args[0]), args[1], args[2], args.Skip(3), 30);
             server.Start();
             Console.WriteLine("listening on 127.0.0.1:" + server.Port);
             Thread.Sleep(Timeout.Infinite);

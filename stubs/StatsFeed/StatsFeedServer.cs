@@ -14,20 +14,20 @@ namespace StatsFeed
 {
     public class StatsFeedServer
     {
-        private readonly TcpListener listener;
-        private readonly string userid;
-        private readonly string password;
-        private readonly List<string> documents;
-        private readonly int pingSeconds;
-        private volatile bool stopped;
+        private readonly TcpListener m_listener;
+        private readonly string m_userid;
+        private readonly string m_password;
+        private readonly List<string> m_documents;
+        private readonly int m_pingSeconds;
+        private volatile bool m_stopped;
 
         public StatsFeedServer(int port, string userid, string password, IEnumerable<string> documents, int pingSeconds)
         {
-            listener = new TcpListener(IPAddress.Loopback, port);
-            this.userid = userid;
-            this.password = password;
-            this.documents = new List<string>(documents);
-            this.pingSeconds = pingSeconds;
+            m_listener = new TcpListener(IPAddress.Loopback, port);
+            m_userid = userid;
+            m_password = password;
+            m_documents = new List<string>(documents);
+            m_pingSeconds = pingSeconds;
         }
 
         /// <summary>
@@ -35,12 +35,12 @@ namespace StatsFeed
         /// </summary>
         public int Port
         {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+            get { return ((IPEndPoint)m_listener.LocalEndpoint).Port; }
         }
 
         public void Start()
         {
-            listener.Start();
+            m_listener.Start();
             Thread thread = new Thread(Serve);
             thread.IsBackground = true;
             thread.Start();
@@ -48,18 +48,18 @@ namespace StatsFeed
 
         public void Stop()
         {
-            stopped = true;
-            listener.Stop();
+            m_stopped = true;
+            m_listener.Stop();
         }
 
         private void Serve()
         {
-            while (!stopped)
+            while (!m_stopped)
             {
                 Socket client;
                 try
                 {
-                    client = listener.AcceptSocket();
+                    client = m_listener.AcceptSocket();
                 }
                 catch (SocketException)
                 {
@@ -86,7 +86,7 @@ namespace StatsFeed
             string user = ReadLine(client);
             Send(client, "Password:");
             string pass = ReadLine(client);
-            if (user != userid || pass != password)
+            if (user != m_userid || pass != m_password)
             {
                 Send(client, "Logon Failed");
                 Console.WriteLine("refused: " + user);
@@ -101,13 +101,13 @@ namespace StatsFeed
         {
             // The client reads the login reply on its own; data follows a moment later.
             Thread.Sleep(500);
-            foreach (string file in documents)
+            foreach (string file in m_documents)
             {
                 Send(client, "##BEGIN " + Path.GetFileName(file) + "\r\n" + File.ReadAllText(file) + "##END");
                 Console.WriteLine("sent: " + Path.GetFileName(file));
             }
-            DateTime nextPing = DateTime.Now.AddSeconds(pingSeconds);
-            while (!stopped)
+            DateTime nextPing = DateTime.Now.AddSeconds(m_pingSeconds);
+            while (!m_stopped)
             {
                 if (client.Poll(100000, SelectMode.SelectRead) && client.Available == 0)
                     return;
@@ -116,7 +116,7 @@ namespace StatsFeed
                 if (DateTime.Now >= nextPing)
                 {
                     Send(client, "Ping");
-                    nextPing = DateTime.Now.AddSeconds(pingSeconds);
+                    nextPing = DateTime.Now.AddSeconds(m_pingSeconds);
                 }
             }
         }
