@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Windows.Forms;
 using DBUpdater;
 using StatsFeed;
@@ -44,7 +45,8 @@ namespace DBUpdater.Tests
             Assert.Equal("3rd", tags["period"]);
             Assert.Equal("5:07", tags["clock"]);
             Assert.Equal("10-5", tags["vrecord"]);
-            Assert.Equal("10:00PM", Db.Scalar("SELECT status FROM score WHERE datafeedID=900102"));
+            // Before the start the status is the start time and a stray 0 is no score.
+            Assert.Equal(new object[] { "10:00PM", "Pregame", "" }, Db.Rows("SELECT status, gamestate, vscore FROM score WHERE datafeedID=900102").Single());
         }
 
         [Fact]
@@ -276,6 +278,60 @@ namespace DBUpdater.Tests
                 App.OnUi(() => { App.Get<TabControl>(App.Form, "tabControl").SelectedIndex = 0; App.Get<TextBox>(App.Form, "textBoxMysqlServer").Text = "localhost"; });
                 Globals.MySQLServer = "localhost";
             }
+        }
+
+        [Fact]
+        public void CheckForUpdatesShowsTheUpdateListInTheStatusBar()
+        {
+            string list = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "updates.ini");
+            // The names the program itself reads its entry in the list under.
+            string product = typeof(FormMain).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
+            string version = typeof(FormMain).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion;
+            ToolStripStatusLabel status = App.Get<ToolStripStatusLabel>(App.Form, "toolStripStatusLabel1");
+            Func<string, string> check = entry =>
+            {
+                File.WriteAllText(list, entry);
+                App.Click("checkForUpdatesToolStripMenuItem_Click");
+                return App.OnUi(() => status.Text);
+            };
+            try
+            {
+                Assert.Equal(product + " is not in the Check For Updates database", check("[Another Product]\r\nCurrent Version=9.0\r\n"));
+                Assert.False(App.OnUi(() => status.IsLink));
+                Assert.Equal("An update is available for " + product, check("[" + product + "]\r\nCurrent Version=99.0\r\n"));
+                Assert.True(App.OnUi(() => status.IsLink));
+                Assert.Equal(product + " is up-to-date", check("[" + product + "]\r\nCurrent Version=" + version + "\r\n"));
+                Assert.False(App.OnUi(() => status.IsLink));
+            }
+            finally
+            {
+                File.Delete(list);
+            }
+        }
+
+        [Fact]
+        public void VerboseLoggingPutsStatusLinesInTheLog()
+        {
+            ToolStripMenuItem verbose = App.Get<ToolStripMenuItem>(App.Form, "toolStripMenuItemVerboseLogging");
+            TextBox status = App.Get<TextBox>(App.Form, "textBoxStatus");
+            string on = "verbose on " + Guid.NewGuid(), off = "verbose off " + Guid.NewGuid();
+            try
+            {
+                App.OnUi(() => verbose.PerformClick());
+                App.Form.UpdateStatus(on);
+                App.Wait(() => App.OnUi(() => status.Text).EndsWith(on), 10);
+                App.OnUi(() => verbose.PerformClick());
+                App.Form.UpdateStatus(off);
+                App.Wait(() => App.OnUi(() => status.Text).EndsWith(off), 10);
+            }
+            finally
+            {
+                App.OnUi(() => verbose.Checked = false);
+            }
+
+            string log = File.ReadAllText(Path.Combine(Globals.dataDir, "logs", DateTime.Now.ToString("yyyy-MM-dd") + ".log"));
+            Assert.Contains(on, log);
+            Assert.DoesNotContain(off, log);
         }
 
         [Fact]

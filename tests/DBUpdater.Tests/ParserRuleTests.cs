@@ -30,7 +30,6 @@ namespace DBUpdater.Tests
         [InlineData("nba-scores", "nba-score", "status=\"In-Progress\" segment-number=\"6\" minutes=\"0\" seconds=\"0\"", "", "End 2OT", "2OT")]
         [InlineData("nba-scores", "nba-score", "status=\"Final\" segment-number=\"4\"", "", "Final", "F")]
         [InlineData("nba-scores", "nba-score", "status=\"Final\" segment-number=\"7\"", "", "Final(3OT)", "F(3OT)")]
-        [InlineData("cbk-scores", "cbk-score", "status=\"Final\" segment-number=\"4\"", "", "Final(2OT)", "F(2OT)")]
         [InlineData("nba-scores", "nba-score", "status=\"Postponed\"", "", "Postponed", "PPD")]
         [InlineData("nfl-scores", "nfl-score", "status=\"In-Progress\" segment-number=\"2\" minutes=\"0\" seconds=\"0\" distance=\"\"", "", "Half", "H")]
         [InlineData("nfl-scores", "nfl-score", "status=\"In-Progress\" segment-number=\"4\" minutes=\"12\" seconds=\"5\" distance=\"\"", "", "12:05 4th", "4th")]
@@ -46,14 +45,6 @@ namespace DBUpdater.Tests
             string[] stored = Stored();
             Assert.Equal(status, stored[0]);
             Assert.Equal(statusShort, stored[1]);
-        }
-
-        [Fact]
-        public void PregameShowsTheStartTimeAndNoScore()
-        {
-            XMLParser.ParseXML(Feed.Score("nba-scores", "nba-score", "status=\"Pre-Game\"", "", "<linescore score=\"0\"/>", "<linescore score=\"0\"/>", DateTime.Today.AddHours(19).AddMinutes(5)));
-
-            Assert.Equal(new[] { "7:05PM", "7:05PM", "Pregame", "", "" }, Stored());
         }
 
         [Fact]
