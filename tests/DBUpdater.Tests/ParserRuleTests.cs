@@ -14,9 +14,9 @@ namespace DBUpdater.Tests
             Db.Reset();
         }
 
-        static string[] Stored(long code = 1)
+        static string[] Stored()
         {
-            object[] row = Db.Rows("SELECT ID, status, gamestate, vscore, hscore FROM score WHERE datafeedID=" + code)[0];
+            object[] row = Db.Rows("SELECT ID, status, gamestate, vscore, hscore FROM score WHERE datafeedID=1")[0];
             Dictionary<string, string> tags = Db.Tags("score", row[0]);
             return new[] { (string)row[1], tags["statusShort"], (string)row[2], (string)row[3], (string)row[4] };
         }
