@@ -15,11 +15,14 @@ namespace DBUpdater
             Application.EnableVisualStyles();
             try
             {
-                // Any exception escaping the form is swallowed, so the process just exits with
-                // nothing logged here.
+                // Any exception escaping the form is logged, and the process exits with code 1.
                 SingleApplication.Run(new FormMain());
             }
-            catch { }
+            catch (Exception x)
+            {
+                ErrorLog.Log(ErrorLogType.ERROR, "Main(): " + x.Message);
+                Environment.ExitCode = 1;
+            }
         }
     }
 }

@@ -133,7 +133,7 @@ namespace DBUpdater
         {
             // Commands time out after 60 seconds and connection attempts after 30. utf8mb4 keeps
             // four-byte characters in names intact.
-            String connectionString = String.Format("data source={0};user id={1};password={2};database={3};port={4};Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4;SSL Mode=None", 
+            String connectionString = String.Format("data source={0};user id={1};password={2};database={3};port={4};Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4;SSL Mode=Preferred", 
                                                      Globals.MySQLServer, Globals.MySQLUserid, Globals.MySQLPassword, Globals.DatabaseName, Globals.MySQLPort);
 
             m_dbConn = new MySqlConnection(connectionString);
@@ -303,10 +303,12 @@ namespace DBUpdater
                         }
                     }
                 }
-                catch
+                catch (Exception x)
                 {
                     // If loading the current rows fails, the whole odds batch is abandoned before
                     // any write is made.
+                    ErrorLog.Log(ErrorLogType.ERROR, "UpdateOdds(): " + x.Message);
+                    DBDisconnect();
                     return;
                 }
 
@@ -548,15 +550,19 @@ namespace DBUpdater
                         }
                         transaction.Commit();
                     }
-
-                    m_dbCommandUpdateGame.Dispose();
-                    m_dbCommandUpdateTag.Dispose();
-                    m_dbCommandInsertTag.Dispose();
-                    DBDisconnect();
                 }
                 catch (Exception x)
                 {
                     ErrorLog.Log(ErrorLogType.ERROR, $"UpdateGames(): {x.Message}");
+                }
+                finally
+                {
+                    // Also after a failure or the early return, so the next DBInit finds no
+                    // connection left open.
+                    m_dbCommandUpdateGame?.Dispose();
+                    m_dbCommandUpdateTag?.Dispose();
+                    m_dbCommandInsertTag?.Dispose();
+                    DBDisconnect();
                 }
             }
         }
@@ -811,7 +817,10 @@ namespace DBUpdater
                                 m_dbCommandUpdateTag.Parameters["@id"].Value = id;
                                 m_dbCommandUpdateTag.ExecuteNonQuery();
                             }
-                            catch { }
+                            catch (Exception x)
+                            {
+                                ErrorLog.Log(ErrorLogType.ERROR, "UpdateGame(): " + x.Message);
+                            }
                         }
                     }
 				}
@@ -981,7 +990,9 @@ namespace DBUpdater
                                         v = reader.GetString(2);
                                     Int32 id = reader.GetInt32(3); // tag ID
 
-                                    if (currentTags.ContainsKey(customID))
+                                    // The first tag read for each key wins, as for the topic
+                                    // tags above.
+                                    if (currentTags.ContainsKey(customID) && !currentTags[customID].ContainsKey(k))
                                     {
                                         DTag t = new DTag(id, k, v);
                                         currentTags[customID].Add(k, t);
@@ -994,10 +1005,15 @@ namespace DBUpdater
                 catch (Exception x)
                 {
                     ErrorLog.Log(ErrorLogType.ERROR, "UpdateTennis(): " + x.Message);
+                    // Syncing against a partial load would insert rows that already exist.
+                    organizationID = 0;
                 }
 
                 if (organizationID == 0)
+                {
+                    DBDisconnect();
                     return;
+                }
 
 
                 try
@@ -1268,7 +1284,9 @@ namespace DBUpdater
                                         v = reader.GetString(2);
                                     Int32 id = reader.GetInt32(3); // tag ID
 
-                                    if (currentTags.ContainsKey(customID))
+                                    // The first tag read for each key wins, as for the topic
+                                    // tags above.
+                                    if (currentTags.ContainsKey(customID) && !currentTags[customID].ContainsKey(k))
                                     {
                                         DTag t = new DTag(id, k, v);
                                         currentTags[customID].Add(k, t);
@@ -1281,10 +1299,15 @@ namespace DBUpdater
                 catch (Exception x)
                 {
                     ErrorLog.Log(ErrorLogType.ERROR, "UpdateGolf(): " + x.Message);
+                    // Syncing against a partial load would insert rows that already exist.
+                    organizationID = 0;
                 }
 
                 if (organizationID == 0)
+                {
+                    DBDisconnect();
                     return;
+                }
 
                 try
                 {
@@ -1352,7 +1375,7 @@ namespace DBUpdater
                                 // teeTime tag is sent, which also leaves any stored value in
                                 // place.
                                 if (golfer.teeTime != DateTime.MinValue)
-                                    tags2.Add(new DTag("teeTime", golfer.teeTime.ToString(), "date"));
+                                    tags2.Add(new DTag("teeTime", golfer.teeTime.ToString(MYSQL_DATETIME_FORMAT), "date"));
                                 tags2.Add(new DTag("currentRoundScore", golfer.currentRoundScore));
                                 tags2.Add(new DTag("playoff", golfer.playoff.ToString(), "boolean"));
 
@@ -1572,7 +1595,9 @@ namespace DBUpdater
                                         v = reader.GetString(2);
                                     Int32 id = reader.GetInt32(3); // tag ID
 
-                                    if (currentTags.ContainsKey(customID))
+                                    // The first tag read for each key wins, as for the topic
+                                    // tags above.
+                                    if (currentTags.ContainsKey(customID) && !currentTags[customID].ContainsKey(k))
                                     {
                                         DTag t = new DTag(id, k, v);
                                         currentTags[customID].Add(k, t);
@@ -1585,10 +1610,15 @@ namespace DBUpdater
                 catch (Exception x)
                 {
                     ErrorLog.Log(ErrorLogType.ERROR, "UpdateAutoRacing(): " + x.Message);
+                    // Syncing against a partial load would insert rows that already exist.
+                    organizationID = 0;
                 }
 
                 if (organizationID == 0)
+                {
+                    DBDisconnect();
                     return;
+                }
 
                 try
                 {
@@ -1600,7 +1630,7 @@ namespace DBUpdater
                         tags.Add(new DTag("status", ar.status));
                         // raceStart, distance, laps and lapsCompleted are stored as text. They are
                         // compared as strings, so any formatting change counts as a change.
-                        tags.Add(new DTag("raceStart", ar.raceStart.ToString(), "date"));
+                        tags.Add(new DTag("raceStart", ar.raceStart.ToString(MYSQL_DATETIME_FORMAT), "date"));
                         tags.Add(new DTag("distance", ar.distance.ToString(), "number"));
                         tags.Add(new DTag("laps", ar.laps.ToString(), "number"));
                         tags.Add(new DTag("lapsCompleted", ar.lapsCompleted.ToString(), "number"));

@@ -237,7 +237,7 @@ namespace DBUpdater
             // numericUpDownMySQLPort
             // 
             this.numericUpDownMySQLPort.Location = new System.Drawing.Point(87, 83);
-            this.numericUpDownMySQLPort.Maximum = new decimal(new int[] { 65353, 0, 0, 0 });
+            this.numericUpDownMySQLPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownMySQLPort.Name = "numericUpDownMySQLPort";
             this.numericUpDownMySQLPort.Size = new System.Drawing.Size(73, 22);
             this.numericUpDownMySQLPort.TabIndex = 2;

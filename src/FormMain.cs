@@ -119,7 +119,7 @@ namespace DBUpdater
         {
             // Connect Timeout is 30 s and Default Command Timeout 60 s; the settings are inserted
             // as they stand.
-            string connectString = string.Format("data source={0};user id={1};password={2};database={3};port={4};Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4;SSL Mode=None",
+            string connectString = string.Format("data source={0};user id={1};password={2};database={3};port={4};Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4;SSL Mode=Preferred",
              Globals.MySQLServer, Globals.MySQLUserid, Globals.MySQLPassword, Globals.DatabaseName, Globals.MySQLPort);
 
             // Each call swaps in a new connection; the single command object is kept and pointed
@@ -166,6 +166,7 @@ namespace DBUpdater
             if (m_running)
             {
                 timerRestartDatafeed.Stop();
+                timerStartDatafeed.Stop();
 
                 ErrorLog.Log(ErrorLogType.GENERAL, "Stopping Datafeed");
 
@@ -261,8 +262,9 @@ namespace DBUpdater
                     while (r.Read())
                     {
                         string contentGroup = r.GetString(1);
-                        // Dictionary.Add throws on a hub_name seen twice, including one named
-                        // Global.
+                        // A hub_name seen twice, or one named Global, keeps the first entry.
+                        if (contentGroups.ContainsKey(contentGroup))
+                            continue;
                         contentGroups.Add(contentGroup, r.GetInt32(0));
                         comboBoxContentGroup.Items.Add(contentGroup);
                     }

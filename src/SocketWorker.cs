@@ -77,6 +77,8 @@ namespace DBUpdater
             catch (Exception e)
             {
                 ErrorLog.Log(ErrorLogType.ErrorLog, "SocketWorker Connect(): " + e.Message);
+                if (socket != null)
+                    socket.Close();
                 return null;
             }
 
@@ -223,6 +225,9 @@ namespace DBUpdater
                     if ((O_Socket != null) && (Login(O_Socket)))
                     {
                         m_lastRead = DateTime.Now;
+                        // Keeps the bytes of a character split across two reads until the rest
+                        // arrives.
+                        Decoder decoder = Encoding.UTF8.GetDecoder();
 
                         while (!bgworker.CancellationPending)
                         {
@@ -239,7 +244,9 @@ namespace DBUpdater
                                     string xml;
                                     // Frames are decoded as UTF-8, although the login prompts are
                                     // read as ASCII.
-                                    m_XmlString += Encoding.UTF8.GetString(m_DataBuffer);
+                                    char[] chars = new char[decoder.GetCharCount(m_DataBuffer, 0, m_DataBuffer.Length)];
+                                    decoder.GetChars(m_DataBuffer, 0, m_DataBuffer.Length, chars, 0);
+                                    m_XmlString += new string(chars);
 
                                     // One read can hold several frames, so they are drained until
                                     // none is left.

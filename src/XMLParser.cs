@@ -2084,9 +2084,9 @@ namespace DBUpdater
                                 }
                             }
                         }
-                        // This compares the display text, not the state, so the final-overtime and
-                        // shootout labels apply only while the Final long format reads "Final".
-                        if (game.status == "Final")
+                        // The state is compared, not the display text, so the final-overtime and
+                        // shootout labels apply whatever the Final long format reads.
+                        if (game.state == "Final")
                         {
                             if (isShootout)
                             {
@@ -2162,11 +2162,10 @@ namespace DBUpdater
                             // yet.
                             if (currentLine == null)
                                 currentLine = line.Element("opening-line");
-                            // If the first line has neither a current nor an opening line, the
-                            // loop stops and the game gets no odds, even when later lines have
-                            // them.
+                            // A line with neither a current nor an opening line is skipped, and
+                            // the next line is tried.
                             if (currentLine == null)
-                                break;
+                                continue;
                             var odd = new Odds();
                             odd.leagueName = item.league;
                             odd.datafeedId = item.gamecode;

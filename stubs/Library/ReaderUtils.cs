@@ -24,7 +24,7 @@ namespace ReaderUtils
 
         public AgentStatus(string server, int port, string database, string userid, string password)
         {
-            m_connectionString = string.Format("data source={0};user id={1};password={2};database={3};port={4};CharSet=utf8mb4;SSL Mode=None",
+            m_connectionString = string.Format("data source={0};user id={1};password={2};database={3};port={4};CharSet=utf8mb4;SSL Mode=Preferred",
                 server, userid, password, database, port);
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace DBUpdater.Tests
@@ -32,6 +34,24 @@ namespace DBUpdater.Tests
             Assert.Equal(new object[] { "52", "4:00 3rd" }, row.Skip(1));
             Assert.Equal("4:00", Db.Tags("score", row[0])["clock"]);
             Assert.Equal(tags, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM score_tag")));
+        }
+
+        [Fact]
+        public void AFailedBatchLeavesNoConnectionOpen()
+        {
+            XMLParser.ParseXML(Nba("In-Progress", "5", "48"));
+            try
+            {
+                // A stored score with no status, which another writer may leave, fails the load.
+                Db.Exec("ALTER TABLE score MODIFY status VARCHAR(64) NULL; UPDATE score SET status=NULL");
+                XMLParser.ParseXML(Nba("In-Progress", "4", "52"));
+
+                Assert.Equal(ConnectionState.Closed, App.Get<MySqlConnection>(Globals.db, "m_dbConn").State);
+            }
+            finally
+            {
+                Db.Exec("DELETE FROM score; ALTER TABLE score MODIFY status VARCHAR(64) NOT NULL");
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -34,6 +35,11 @@ namespace DBUpdater.Tests
         /// </summary>
         static void Serve(Func<bool> until, params string[] chunks)
         {
+            Serve(until, chunks.Select(chunk => Encoding.UTF8.GetBytes(chunk)).ToArray());
+        }
+
+        static void Serve(Func<bool> until, params byte[][] chunks)
+        {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Globals.DatafeedServer = "127.0.0.1";
@@ -49,10 +55,10 @@ namespace DBUpdater.Tests
                         if (prompt != "Logon Successful")
                             client.Receive(buffer);
                     }
-                    foreach (string chunk in chunks)
+                    foreach (byte[] chunk in chunks)
                     {
                         Thread.Sleep(400);
-                        client.Send(Encoding.UTF8.GetBytes(chunk));
+                        client.Send(chunk);
                     }
                     Thread.Sleep(5000);
                 }
@@ -83,6 +89,16 @@ namespace DBUpdater.Tests
             Serve(() => Games() == 1, frame.Substring(0, 30), frame.Substring(30, 100), frame.Substring(130));
 
             Assert.Equal(1, Games());
+        }
+
+        [Fact]
+        public void ACharacterSplitAcrossReadsLandsWhole()
+        {
+            byte[] frame = Encoding.UTF8.GetBytes(Feed.Frame("accent", Game(1).Replace("name=\"A\"", "name=\"Montréal\"")));
+            int cut = Array.IndexOf(frame, (byte)0xC3) + 1;
+            Serve(() => Games() == 1, frame.Take(cut).ToArray(), frame.Skip(cut).ToArray());
+
+            Assert.Equal("Montréal", Db.Scalar("SELECT name FROM team WHERE code='AAA'"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -8,6 +9,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using DBUpdater;
+using MySql.Data.MySqlClient;
 using StatsFeed;
 using Xunit;
 
@@ -114,6 +116,8 @@ namespace DBUpdater.Tests
             Assert.Equal("-3.5", tags["vodds"]);
             Assert.Equal("", tags["hodds"]);
             Assert.Equal("212.5", tags["total"]);
+            // A first line with no odds in it is passed over for the next one.
+            Assert.Equal("230.5", Db.Tags("score", Db.Scalar("SELECT ID FROM score WHERE datafeedID=900102"))["total"]);
         }
 
         [Fact]
@@ -167,10 +171,19 @@ namespace DBUpdater.Tests
         [Fact]
         public void DatabaseTestLoadsContentGroupsOrReportsFailure()
         {
-            Db.Exec("INSERT INTO sr_users_hub (hub_name) VALUES ('Metro'), ('Valley')");
+            // A name seen twice, or one named Global, is listed once.
+            Db.Exec("INSERT INTO sr_users_hub (hub_name) VALUES ('Metro'), ('Valley'), ('Metro'), ('Global')");
 
             Assert.Equal(new[] { "Successful connection to database." }, App.Click("buttonTestDBConnect_Click"));
             Assert.Equal(new[] { "Global", "Metro", "Valley" }, App.OnUi(() => App.Get<ComboBox>(App.Form, "comboBoxContentGroup").Items.Cast<string>().ToArray()));
+            // The server offers TLS, and the program's connection takes it.
+            MySqlConnection conn = App.Get<MySqlConnection>(App.Form, "m_dbConn");
+            using (MySqlCommand cipher = new MySqlCommand("SHOW SESSION STATUS LIKE 'Ssl_cipher'", conn))
+            {
+                conn.Open();
+                Assert.NotEqual("", (string)cipher.ExecuteReader().Cast<System.Data.IDataRecord>().Single()[1]);
+                conn.Close();
+            }
 
             string password = App.OnUi(() => App.Form.textBoxMysqlPassword.Text);
             try
@@ -241,6 +254,15 @@ namespace DBUpdater.Tests
                 App.Click("btnStartAutofeed_Click");
                 Assert.Equal("Datafeed Idle", Db.Scalar("SELECT message FROM agent_heartbeat WHERE module='Custom'"));
                 Assert.Equal(false, Db.Scalar("SELECT active FROM agent_heartbeat WHERE module='Custom'"));
+
+                // Started again while the last run winds down, and stopped before the start timer
+                // fires: no run follows.
+                MethodInfo click = typeof(FormMain).GetMethod("btnStartAutofeed_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                BackgroundWorker worker = App.Get<BackgroundWorker>(App.Form, "bgWorkerReadFeed");
+                App.OnUi(() => { for (int i = 0; i < 4; i++) click.Invoke(App.Form, new object[] { null, EventArgs.Empty }); });
+                App.Wait(() => !App.OnUi(() => worker.IsBusy), 10);
+                System.Threading.Thread.Sleep(2000);
+                Assert.False(App.OnUi(() => worker.IsBusy));
             }
             finally
             {
