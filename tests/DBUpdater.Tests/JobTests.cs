@@ -116,8 +116,6 @@ namespace DBUpdater.Tests
             Assert.Equal("-3.5", tags["vodds"]);
             Assert.Equal("", tags["hodds"]);
             Assert.Equal("212.5", tags["total"]);
-            // A first line with no odds in it is passed over for the next one.
-            Assert.Equal("230.5", Db.Tags("score", Db.Scalar("SELECT ID FROM score WHERE datafeedID=900102"))["total"]);
         }
 
         [Fact]

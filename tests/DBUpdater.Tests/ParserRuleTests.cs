@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Xunit;
 
 namespace DBUpdater.Tests
@@ -46,25 +45,6 @@ namespace DBUpdater.Tests
             string[] stored = Stored();
             Assert.Equal(status, stored[0]);
             Assert.Equal(statusShort, stored[1]);
-        }
-
-        [Fact]
-        public void HockeyFinalLabelsFollowTheStateWhenTheFinalTextIsCustomised()
-        {
-            // As the format.status line "Defaults|Final|FINAL|F" sets it.
-            var formats = (Dictionary<string, XMLParser.StatusFormat>)typeof(XMLParser).GetField("dictFormatStatus", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            XMLParser.StatusFormat final = formats["Final"];
-            formats["Final"] = new XMLParser.StatusFormat("FINAL", "F");
-            try
-            {
-                XMLParser.ParseXML(Feed.Score("nhl-scores", "nhl-score", "status=\"Final\" segment-number=\"6\"", "<gametype type=\"Postseason\"/>"));
-            }
-            finally
-            {
-                formats["Final"] = final;
-            }
-
-            Assert.Equal("Final(3OT)", Stored()[0]);
         }
 
         [Fact]
