@@ -25,10 +25,10 @@ namespace DBUpdater
                 this.formatShort = formatShort;
             }
         }
-        private static Dictionary<string, XMLParser.StatusFormat> dictFormatStatus = new Dictionary<string, XMLParser.StatusFormat>();
-        private static Dictionary<string, XMLParser.StatusFormat> dictFormatStatusSoccer = new Dictionary<string, XMLParser.StatusFormat>();
-        private static Dictionary<string, XMLParser.StatusFormat> dictFormatStatusHockey = new Dictionary<string, XMLParser.StatusFormat>();
-        private static Dictionary<string, XMLParser.StatusFormat> dictFormatStatusBaseball = new Dictionary<string, XMLParser.StatusFormat>();
+        private static Dictionary<string, StatusFormat> dictFormatStatus = new Dictionary<string, StatusFormat>();
+        private static Dictionary<string, StatusFormat> dictFormatStatusSoccer = new Dictionary<string, StatusFormat>();
+        private static Dictionary<string, StatusFormat> dictFormatStatusHockey = new Dictionary<string, StatusFormat>();
+        private static Dictionary<string, StatusFormat> dictFormatStatusBaseball = new Dictionary<string, StatusFormat>();
 
         private const string FORMAT_STATUS_FILE = "format.status";
         private const int NTH_MAX = 25;
@@ -42,78 +42,78 @@ namespace DBUpdater
         {
             // The defaults come from the shared ordinal helper; an "nth" line in the file can
             // replace all 25 of them.
-            for (int index = 0; index < XMLParser.NTH_MAX; ++index)
-                XMLParser.listNth.Add(BLSoft.Utilities.ThIt(index + 1));
-            XMLParser.dictFormatStatus.Add("Final", new XMLParser.StatusFormat("Final", "F"));
-            XMLParser.dictFormatStatus.Add("Halftime", new XMLParser.StatusFormat("Half", "H"));
-            XMLParser.dictFormatStatus.Add("Suspended", new XMLParser.StatusFormat("Suspended", "SPD"));
-            XMLParser.dictFormatStatus.Add("Postponed", new XMLParser.StatusFormat("Postponed", "PPD"));
-            XMLParser.dictFormatStatus.Add("Cancelled", new XMLParser.StatusFormat("Cancelled", "CANC"));
-            XMLParser.dictFormatStatus.Add("Delayed", new XMLParser.StatusFormat("Delayed", "DLY"));
-            XMLParser.dictFormatStatus.Add("Final Overtime", new XMLParser.StatusFormat("Final(OT)", "F(OT)"));
-            XMLParser.dictFormatStatus.Add("Final Overtime 2, 3, 4,...", new XMLParser.StatusFormat("Final(<n>OT)", "F(<n>OT)"));
-            XMLParser.dictFormatStatus.Add("Overtime", new XMLParser.StatusFormat("OT", "OT"));
-            XMLParser.dictFormatStatus.Add("Overtime 2, 3, 4,...", new XMLParser.StatusFormat("<n>OT", "<n>OT"));
-            XMLParser.dictFormatStatus.Add("End of Period", new XMLParser.StatusFormat("End <nth>", "<nth>"));
-            XMLParser.dictFormatStatus.Add("In Progress Period", new XMLParser.StatusFormat("<min>:<sec> <nth>", "<nth>"));
-            XMLParser.dictFormatStatus.Add("End of Overtime", new XMLParser.StatusFormat("End OT", "OT"));
-            XMLParser.dictFormatStatus.Add("End of Overtime 2, 3, 4,...", new XMLParser.StatusFormat("End <n>OT", "<n>OT"));
-            XMLParser.dictFormatStatus.Add("In Progress Overtime", new XMLParser.StatusFormat("<min>:<sec> OT", "OT"));
-            XMLParser.dictFormatStatus.Add("In Progress Overtime 2, 3, 4,...", new XMLParser.StatusFormat("<min>:<sec> <n>OT", "<n>OT"));
-            XMLParser.dictFormatStatus.Add("Period", new XMLParser.StatusFormat("<nth>", "<nth>"));
+            for (int index = 0; index < NTH_MAX; ++index)
+                listNth.Add(Utilities.ThIt(index + 1));
+            dictFormatStatus.Add("Final", new StatusFormat("Final", "F"));
+            dictFormatStatus.Add("Halftime", new StatusFormat("Half", "H"));
+            dictFormatStatus.Add("Suspended", new StatusFormat("Suspended", "SPD"));
+            dictFormatStatus.Add("Postponed", new StatusFormat("Postponed", "PPD"));
+            dictFormatStatus.Add("Cancelled", new StatusFormat("Cancelled", "CANC"));
+            dictFormatStatus.Add("Delayed", new StatusFormat("Delayed", "DLY"));
+            dictFormatStatus.Add("Final Overtime", new StatusFormat("Final(OT)", "F(OT)"));
+            dictFormatStatus.Add("Final Overtime 2, 3, 4,...", new StatusFormat("Final(<n>OT)", "F(<n>OT)"));
+            dictFormatStatus.Add("Overtime", new StatusFormat("OT", "OT"));
+            dictFormatStatus.Add("Overtime 2, 3, 4,...", new StatusFormat("<n>OT", "<n>OT"));
+            dictFormatStatus.Add("End of Period", new StatusFormat("End <nth>", "<nth>"));
+            dictFormatStatus.Add("In Progress Period", new StatusFormat("<min>:<sec> <nth>", "<nth>"));
+            dictFormatStatus.Add("End of Overtime", new StatusFormat("End OT", "OT"));
+            dictFormatStatus.Add("End of Overtime 2, 3, 4,...", new StatusFormat("End <n>OT", "<n>OT"));
+            dictFormatStatus.Add("In Progress Overtime", new StatusFormat("<min>:<sec> OT", "OT"));
+            dictFormatStatus.Add("In Progress Overtime 2, 3, 4,...", new StatusFormat("<min>:<sec> <n>OT", "<n>OT"));
+            dictFormatStatus.Add("Period", new StatusFormat("<nth>", "<nth>"));
             // This is a DateTime custom format string, not a placeholder template. With "h:mmtt",
             // a 19:05 start renders as "7:05PM". An empty format in the file leaves the status as
             // "Pregame" and the short status unset.
-            XMLParser.dictFormatStatus.Add("Game Start Format", new XMLParser.StatusFormat("h:mmtt", "h:mmtt"));
-            XMLParser.dictFormatStatusSoccer.Add("Penalty Kicks", new XMLParser.StatusFormat("PK", "PK"));
-            XMLParser.dictFormatStatusSoccer.Add("Final Extra Time", new XMLParser.StatusFormat("Final(ET)", "F(ET)"));
-            XMLParser.dictFormatStatusSoccer.Add("Final Penalty Kicks", new XMLParser.StatusFormat("Final(PK)", "F(PK)"));
-            XMLParser.dictFormatStatusSoccer.Add("Clock", new XMLParser.StatusFormat("<min>'", "<min>'"));
-            XMLParser.dictFormatStatusSoccer.Add("Clock with Added Time", new XMLParser.StatusFormat("<min>'+<min2>", "<min>'+<min2>"));
-            XMLParser.dictFormatStatusHockey.Add("Shootout", new XMLParser.StatusFormat("SO", "SO"));
-            XMLParser.dictFormatStatusHockey.Add("Final Shootout", new XMLParser.StatusFormat("Final(SO)", "F(SO)"));
-            XMLParser.dictFormatStatusBaseball.Add("Final Extra Innings", new XMLParser.StatusFormat("Final(<n>)", "F(<n>)"));
-            XMLParser.dictFormatStatusBaseball.Add("Top Inning", new XMLParser.StatusFormat("Top <nth>", "Top <nth>"));
-            XMLParser.dictFormatStatusBaseball.Add("Bottom Inning", new XMLParser.StatusFormat("Bot <nth>", "Bot <nth>"));
-            XMLParser.dictFormatStatusBaseball.Add("Final Double Header", new XMLParser.StatusFormat("F(G<n>)", "F(G<n>)"));
-            XMLParser.dictFormatStatusBaseball.Add("Final Extra Innings Double Header", new XMLParser.StatusFormat("F(<n>/G<m>)", "F(<n>/G<m>)"));
+            dictFormatStatus.Add("Game Start Format", new StatusFormat("h:mmtt", "h:mmtt"));
+            dictFormatStatusSoccer.Add("Penalty Kicks", new StatusFormat("PK", "PK"));
+            dictFormatStatusSoccer.Add("Final Extra Time", new StatusFormat("Final(ET)", "F(ET)"));
+            dictFormatStatusSoccer.Add("Final Penalty Kicks", new StatusFormat("Final(PK)", "F(PK)"));
+            dictFormatStatusSoccer.Add("Clock", new StatusFormat("<min>'", "<min>'"));
+            dictFormatStatusSoccer.Add("Clock with Added Time", new StatusFormat("<min>'+<min2>", "<min>'+<min2>"));
+            dictFormatStatusHockey.Add("Shootout", new StatusFormat("SO", "SO"));
+            dictFormatStatusHockey.Add("Final Shootout", new StatusFormat("Final(SO)", "F(SO)"));
+            dictFormatStatusBaseball.Add("Final Extra Innings", new StatusFormat("Final(<n>)", "F(<n>)"));
+            dictFormatStatusBaseball.Add("Top Inning", new StatusFormat("Top <nth>", "Top <nth>"));
+            dictFormatStatusBaseball.Add("Bottom Inning", new StatusFormat("Bot <nth>", "Bot <nth>"));
+            dictFormatStatusBaseball.Add("Final Double Header", new StatusFormat("F(G<n>)", "F(G<n>)"));
+            dictFormatStatusBaseball.Add("Final Extra Innings Double Header", new StatusFormat("F(<n>/G<m>)", "F(<n>/G<m>)"));
             // With no override file the built-in formats stand as they are.
-            if (!System.IO.File.Exists("format.status"))
+            if (!File.Exists(FORMAT_STATUS_FILE))
                 return;
             // Each line is "Section|Key|Long|Short", for example "Defaults|Final|Final|F". Keys
             // not already present are ignored, so the file can change text but cannot add new
             // statuses. A known section with fewer than four fields throws
             // IndexOutOfRangeException out of this method, and the lines after it are not applied.
-            foreach (string readAllLine in System.IO.File.ReadAllLines("format.status"))
+            foreach (string line in File.ReadAllLines(FORMAT_STATUS_FILE))
             {
-                string[] strArray = readAllLine.Split('|');
-                switch (strArray[0])
+                string[] fields = line.Split('|');
+                switch (fields[0])
                 {
                     case "Baseball":
-                        if (XMLParser.dictFormatStatusBaseball.ContainsKey(strArray[1]))
+                        if (dictFormatStatusBaseball.ContainsKey(fields[1]))
                         {
-                            XMLParser.dictFormatStatusBaseball[strArray[1]] = new XMLParser.StatusFormat(strArray[2], strArray[3]);
+                            dictFormatStatusBaseball[fields[1]] = new StatusFormat(fields[2], fields[3]);
                             break;
                         }
                         break;
                     case "Defaults":
-                        if (XMLParser.dictFormatStatus.ContainsKey(strArray[1]))
+                        if (dictFormatStatus.ContainsKey(fields[1]))
                         {
-                            XMLParser.dictFormatStatus[strArray[1]] = new XMLParser.StatusFormat(strArray[2], strArray[3]);
+                            dictFormatStatus[fields[1]] = new StatusFormat(fields[2], fields[3]);
                             break;
                         }
                         break;
                     case "Hockey":
-                        if (XMLParser.dictFormatStatusHockey.ContainsKey(strArray[1]))
+                        if (dictFormatStatusHockey.ContainsKey(fields[1]))
                         {
-                            XMLParser.dictFormatStatusHockey[strArray[1]] = new XMLParser.StatusFormat(strArray[2], strArray[3]);
+                            dictFormatStatusHockey[fields[1]] = new StatusFormat(fields[2], fields[3]);
                             break;
                         }
                         break;
                     case "Soccer":
-                        if (XMLParser.dictFormatStatusSoccer.ContainsKey(strArray[1]))
+                        if (dictFormatStatusSoccer.ContainsKey(fields[1]))
                         {
-                            XMLParser.dictFormatStatusSoccer[strArray[1]] = new XMLParser.StatusFormat(strArray[2], strArray[3]);
+                            dictFormatStatusSoccer[fields[1]] = new StatusFormat(fields[2], fields[3]);
                             break;
                         }
                         break;
@@ -121,8 +121,8 @@ namespace DBUpdater
                     // "nth|1st|2nd|...|25th". A shorter line throws part way through, leaving the
                     // labels before that point replaced and the rest at their defaults.
                     case "nth":
-                        for (int index = 0; index < XMLParser.NTH_MAX; ++index)
-                            XMLParser.listNth[index] = strArray[index + 1];
+                        for (int index = 0; index < NTH_MAX; ++index)
+                            listNth[index] = fields[index + 1];
                         break;
                 }
             }
@@ -149,11 +149,11 @@ namespace DBUpdater
                         // scores in the same block.
                         if (xScores.Element("golf-tournament") != null)
                         {
-                            XMLParser.ReadGolf(xScores.Element("golf-tournament"));
+                            ReadGolf(xScores.Element("golf-tournament"));
                         }
                         else
                         {
-                            XMLParser.ReadScores(xScores);
+                            ReadScores(xScores);
                         }
                     }
                     else
@@ -164,14 +164,14 @@ namespace DBUpdater
                             // Odds documents are skipped entirely unless the global flag is on;
                             // they are still parsed as XML first.
                             if (Globals.readOdds)
-                                XMLParser.ReadOdds(xODDS);
+                                ReadOdds(xODDS);
                         }
                         else
                         {
                             XElement xracing = doc.Element("sports-statistics").Element("sports-races");
                             if (xracing != null)
                             {
-                                XMLParser.ReadAutoRacing(xracing);
+                                ReadAutoRacing(xracing);
                             }
                             else
                             {
@@ -185,7 +185,7 @@ namespace DBUpdater
                                         // not the tennis block. If either the organization element
                                         // or its name attribute is missing, the cast or the access
                                         // throws, and ParseXML logs the error.
-                                        XMLParser.ReadTennis((string)xresult.Element("organization").Attribute("name"), xTennis);
+                                        ReadTennis((string)xresult.Element("organization").Attribute("name"), xTennis);
                                     }
                                 }
                             }
@@ -193,7 +193,7 @@ namespace DBUpdater
                     }
                 }
             }
-            catch (Exception ex) { BLSoft.ErrorLog.Log(ErrorLogType.Error, "ParseXML(): " + ex.Message); }
+            catch (Exception ex) { ErrorLog.Log(ErrorLogType.Error, "ParseXML(): " + ex.Message); }
         }
         /// <summary>
         /// Reads one golf tournament, with every golfer, and stores it in a single database call. A
@@ -570,23 +570,23 @@ namespace DBUpdater
             try
             {
                 if (xScores.Element("nfl-scores") != null)
-                    XMLParser.ReadFootballScores(xScores, "NFL");
+                    ReadFootballScores(xScores, "NFL");
                 else if (xScores.Element("nhl-scores") != null)
-                    XMLParser.ReadHockeyScores(xScores);
+                    ReadHockeyScores(xScores);
                 else if (xScores.Element("nba-scores") != null)
-                    XMLParser.ReadBasketballScores(xScores, "NBA");
+                    ReadBasketballScores(xScores, "NBA");
                 else if (xScores.Element("wnba-scores") != null)
-                    XMLParser.ReadBasketballScores(xScores, "WNBA");
+                    ReadBasketballScores(xScores, "WNBA");
                 else if (xScores.Element("baseball-mlb-scores") != null)
-                    XMLParser.ReadBaseballScores(xScores);
+                    ReadBaseballScores(xScores);
                 else if (xScores.Element("cbk-scores") != null)
-                    XMLParser.ReadBasketballScores(xScores, "CBK");
+                    ReadBasketballScores(xScores, "CBK");
                 else if (xScores.Element("cfb-scores") != null)
-                    XMLParser.ReadFootballScores(xScores, "CFB");
+                    ReadFootballScores(xScores, "CFB");
                 else if (xScores.Element("cfl-scores") != null)
-                    XMLParser.ReadFootballScores(xScores, "CFL");
+                    ReadFootballScores(xScores, "CFL");
                 else if (xScores.Element("soccer-ifb-scores") != null)
-                    XMLParser.ReadSoccerScores(xScores);
+                    ReadSoccerScores(xScores);
             }
             catch (Exception ex)
             {
@@ -1002,7 +1002,7 @@ namespace DBUpdater
                             if (game.yardsFromGoal.ToString() == thirdSegmentDistance)
                                 thirdSegmentDistance = "Goal";
                             game.down = string.Format("{0} and {1}",
-                                BLSoft.Utilities.ThIt(thirdSegmentNumber), thirdSegmentDistance);
+                                Utilities.ThIt(thirdSegmentNumber), thirdSegmentDistance);
                         }
 
                         // Segments 1 to 4 are quarters, 5 is the first overtime, and each later
