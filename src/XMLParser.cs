@@ -643,7 +643,6 @@ namespace DBUpdater
                         // gamestart stays at its default value when any date or time part is
                         // missing or non-numeric; the game is still stored.
                         game.datafeedId = item.gamecode;
-                        DateTime currentTime = DateTime.Now;
                         int year; int month; int day; int hour; int minute;
                         if (int.TryParse((string)item.date.Attribute("year"), out year) &&
                             int.TryParse((string)item.date.Attribute("month"), out month) &&
@@ -669,8 +668,7 @@ namespace DBUpdater
                             isPenaltyKicks = item.visitor.Element("linescore").Element("shootout") != null;
                             if (isPenaltyKicks)
                             {
-                                var pk = 0;
-                                pk = (int)item.visitor.Element("linescore").Element("shootout");
+                                var pk = (int)item.visitor.Element("linescore").Element("shootout");
                                 // Penalty-kick goals are appended in brackets, for example score
                                 // "1" and shootout 4 give "1(4)". A shootout element that is empty
                                 // or non-numeric throws, and the game is skipped.
@@ -690,8 +688,7 @@ namespace DBUpdater
                             game.hshots = (string)item.home.Element("linescore").Attribute("shots");
                             if (isPenaltyKicks)
                             {
-                                var pk = 0;
-                                pk = (int)item.home.Element("linescore").Element("shootout");
+                                var pk = (int)item.home.Element("linescore").Element("shootout");
                                 game.hScore = string.Format("{0}({1})", game.hScore, pk);
                             }
                         }
@@ -700,13 +697,13 @@ namespace DBUpdater
 
                         game.state = (string)item.gamestate.Attribute("status");
                         step = 4;
-                        var tempInt = 0;
-                        // tempInt stays 0 when the period is missing. Period 0 matches none of the
-                        // clock cases below, so an in-progress game then keeps the raw state as
-                        // its status.
-                        if (int.TryParse((string)item.gamestate.Attribute("period"), out tempInt))
+                        var periodNumber = 0;
+                        // periodNumber stays 0 when the period is missing. Period 0 matches none
+                        // of the clock cases below, so an in-progress game then keeps the raw state
+                        // as its status.
+                        if (int.TryParse((string)item.gamestate.Attribute("period"), out periodNumber))
                         {
-                            game.period = tempInt.ToString();
+                            game.period = periodNumber.ToString();
                         }
                         // Half-time is folded into In-Progress so that the stored state stays one
                         // of the common values, while the status shows the half-time text.
@@ -775,7 +772,7 @@ namespace DBUpdater
                                     // for periods 1 to 4. Past it, the clock shows as end minute
                                     // plus added time, for example period 2 at 92:30 gives minS 93
                                     // and "90'+3".
-                                    switch (tempInt)
+                                    switch (periodNumber)
                                     {
                                         case 1:
                                             {
@@ -852,7 +849,7 @@ namespace DBUpdater
                                 game.status = dictFormatStatusSoccer["Final Penalty Kicks"].formatLong;
                                 game.statusShort = dictFormatStatusSoccer["Final Penalty Kicks"].formatShort;
                             }
-                            else if (tempInt > 2)
+                            else if (periodNumber > 2)
                             {
                                 game.status = dictFormatStatusSoccer["Final Extra Time"].formatLong;
                                 game.statusShort = dictFormatStatusSoccer["Final Extra Time"].formatShort;
@@ -930,7 +927,6 @@ namespace DBUpdater
                     {
                         var game = new Game(league, "football");
                         game.datafeedId = item.gamecode;
-                        DateTime currentTime = DateTime.Now;
                         int year; int month; int day; int hour; int minute;
                         if (int.TryParse((string)item.date.Attribute("year"), out year) &&
                             int.TryParse((string)item.date.Attribute("month"), out month) &&
@@ -991,18 +987,18 @@ namespace DBUpdater
                         // -1 marks an unknown field position.
                         if (!Int32.TryParse((string)item.gamestate.Attribute("yards-from-goal"), out game.yardsFromGoal))
                             game.yardsFromGoal = -1;
-                        var thirdSegmentDistance = (string)item.gamestate.Attribute("distance");
-                        int thirdSegmentNumber;
+                        var downDistance = (string)item.gamestate.Attribute("distance");
+                        int downNumber;
                         // The down text is built only when both down and distance are present, for
                         // example down 3 and distance 7 give "3rd and 7". When the distance equals
                         // the yards to the goal line, it is shown as "Goal", for example "1st and
                         // Goal".
-                        if ((int.TryParse((string)item.gamestate.Attribute("down"), out thirdSegmentNumber)) && (thirdSegmentDistance.Length > 0))
+                        if ((int.TryParse((string)item.gamestate.Attribute("down"), out downNumber)) && (downDistance.Length > 0))
                         {
-                            if (game.yardsFromGoal.ToString() == thirdSegmentDistance)
-                                thirdSegmentDistance = "Goal";
+                            if (game.yardsFromGoal.ToString() == downDistance)
+                                downDistance = "Goal";
                             game.down = string.Format("{0} and {1}",
-                                Utilities.ThIt(thirdSegmentNumber), thirdSegmentDistance);
+                                Utilities.ThIt(downNumber), downDistance);
                         }
 
                         // Segments 1 to 4 are quarters, 5 is the first overtime, and each later
@@ -1099,72 +1095,72 @@ namespace DBUpdater
                                 else if (segmentNumber > 5)
                                 {
                                     var t = segmentNumber - 4;
-                                    var statusS = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatLong;
-                                    var statusSRTStore = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatShort;
-                                    statusS = statusS.Replace("<n>", t.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatLong;
+                                    var statusShort = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatShort;
+                                    statusLong = statusLong.Replace("<n>", t.ToString());
+                                    statusShort = statusShort.Replace("<n>", t.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else
                                 {
                                     // This also covers segment 0 at 0:00. listNth[-1] then throws,
                                     // and the game is skipped.
-                                    var statusS = dictFormatStatus["End of Period"].formatLong;
-                                    var statusSRTStore = dictFormatStatus["End of Period"].formatShort;
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["End of Period"].formatLong;
+                                    var statusShort = dictFormatStatus["End of Period"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                             else if (game.gameclock.Length > 0)
                             {
                                 if (segmentNumber == 5)
                                 {
-                                    var statusS = dictFormatStatus["In Progress Overtime"].formatLong;
-                                    var statusSRTStore = dictFormatStatus["In Progress Overtime"].formatShort;
-                                    statusS = statusS.Replace("<min>", min);
-                                    statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                    statusS = statusS.Replace("<sec>", sec);
-                                    statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["In Progress Overtime"].formatLong;
+                                    var statusShort = dictFormatStatus["In Progress Overtime"].formatShort;
+                                    statusLong = statusLong.Replace("<min>", min);
+                                    statusShort = statusShort.Replace("<min>", min);
+                                    statusLong = statusLong.Replace("<sec>", sec);
+                                    statusShort = statusShort.Replace("<sec>", sec);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else if (segmentNumber > 5)
                                 {
                                     var t = segmentNumber - 4;
-                                    var statusS = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatLong;
-                                    var statusSRTStore = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatShort;
-                                    statusS = statusS.Replace("<min>", min);
-                                    statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                    statusS = statusS.Replace("<sec>", sec);
-                                    statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                    statusS = statusS.Replace("<n>", t.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatLong;
+                                    var statusShort = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatShort;
+                                    statusLong = statusLong.Replace("<min>", min);
+                                    statusShort = statusShort.Replace("<min>", min);
+                                    statusLong = statusLong.Replace("<sec>", sec);
+                                    statusShort = statusShort.Replace("<sec>", sec);
+                                    statusLong = statusLong.Replace("<n>", t.ToString());
+                                    statusShort = statusShort.Replace("<n>", t.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else
                                 {
-                                    var statusS = dictFormatStatus["In Progress Period"].formatLong;
-                                    var statusSRTStore = dictFormatStatus["In Progress Period"].formatShort;
-                                    statusS = statusS.Replace("<min>", min);
-                                    statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                    statusS = statusS.Replace("<sec>", sec);
-                                    statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["In Progress Period"].formatLong;
+                                    var statusShort = dictFormatStatus["In Progress Period"].formatShort;
+                                    statusLong = statusLong.Replace("<min>", min);
+                                    statusShort = statusShort.Replace("<min>", min);
+                                    statusLong = statusLong.Replace("<sec>", sec);
+                                    statusShort = statusShort.Replace("<sec>", sec);
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                         }
@@ -1182,14 +1178,14 @@ namespace DBUpdater
                                 else
                                 {
                                     var t = segmentNumber - 4;
-                                    var statusS = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatLong;
-                                    var statusSRTStore = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatShort;
-                                    statusS = statusS.Replace("<n>", t.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatLong;
+                                    var statusShort = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatShort;
+                                    statusLong = statusLong.Replace("<n>", t.ToString());
+                                    statusShort = statusShort.Replace("<n>", t.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                         }
@@ -1267,7 +1263,6 @@ namespace DBUpdater
                         var game = new Game(league, "basketball");
 
                         game.datafeedId = item.gamecode;
-                        DateTime currentTime = DateTime.Now;
                         int year; int month; int day; int hour; int minute;
                         if (int.TryParse((string)item.date.Attribute("year"), out year) &&
                             int.TryParse((string)item.date.Attribute("month"), out month) &&
@@ -1397,70 +1392,70 @@ namespace DBUpdater
                                 else if (segmentNumber > maxPeriod + 1)
                                 {
                                     var t = segmentNumber - maxPeriod;
-                                    var statusS = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatLong;
-                                    var statusSRTStore = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatShort;
-                                    statusS = statusS.Replace("<n>", t.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatLong;
+                                    var statusShort = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatShort;
+                                    statusLong = statusLong.Replace("<n>", t.ToString());
+                                    statusShort = statusShort.Replace("<n>", t.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else
                                 {
-                                    var statusS = dictFormatStatus["End of Period"].formatLong;
-                                    var statusSRTStore = dictFormatStatus["End of Period"].formatShort;
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["End of Period"].formatLong;
+                                    var statusShort = dictFormatStatus["End of Period"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                             else if (game.gameclock.Length > 0)
                             {
                                 if (segmentNumber == maxPeriod + 1)
                                 {
-                                    var statusS = dictFormatStatus["In Progress Overtime"].formatLong;
-                                    var statusSRTStore = dictFormatStatus["In Progress Overtime"].formatShort;
-                                    statusS = statusS.Replace("<min>", min);
-                                    statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                    statusS = statusS.Replace("<sec>", sec);
-                                    statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["In Progress Overtime"].formatLong;
+                                    var statusShort = dictFormatStatus["In Progress Overtime"].formatShort;
+                                    statusLong = statusLong.Replace("<min>", min);
+                                    statusShort = statusShort.Replace("<min>", min);
+                                    statusLong = statusLong.Replace("<sec>", sec);
+                                    statusShort = statusShort.Replace("<sec>", sec);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else if (segmentNumber > maxPeriod + 1)
                                 {
                                     var t = segmentNumber - maxPeriod;
-                                    var statusS = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatLong;
-                                    var statusSRTStore = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatShort;
-                                    statusS = statusS.Replace("<min>", min);
-                                    statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                    statusS = statusS.Replace("<sec>", sec);
-                                    statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                    statusS = statusS.Replace("<n>", t.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatLong;
+                                    var statusShort = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatShort;
+                                    statusLong = statusLong.Replace("<min>", min);
+                                    statusShort = statusShort.Replace("<min>", min);
+                                    statusLong = statusLong.Replace("<sec>", sec);
+                                    statusShort = statusShort.Replace("<sec>", sec);
+                                    statusLong = statusLong.Replace("<n>", t.ToString());
+                                    statusShort = statusShort.Replace("<n>", t.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else
                                 {
-                                    var statusS = dictFormatStatus["In Progress Period"].formatLong;
-                                    var statusSRTStore = dictFormatStatus["In Progress Period"].formatShort;
-                                    statusS = statusS.Replace("<min>", min);
-                                    statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                    statusS = statusS.Replace("<sec>", sec);
-                                    statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["In Progress Period"].formatLong;
+                                    var statusShort = dictFormatStatus["In Progress Period"].formatShort;
+                                    statusLong = statusLong.Replace("<min>", min);
+                                    statusShort = statusShort.Replace("<min>", min);
+                                    statusLong = statusLong.Replace("<sec>", sec);
+                                    statusShort = statusShort.Replace("<sec>", sec);
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                         }
@@ -1476,14 +1471,14 @@ namespace DBUpdater
                             else if (segmentNumber > maxPeriod + 1)
                             {
                                 var t = segmentNumber - maxPeriod;
-                                var statusS = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatLong;
-                                var statusSRTStore = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatShort;
-                                statusS = statusS.Replace("<n>", t.ToString());
-                                statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                game.status = statusS;
-                                game.statusShort = statusSRTStore;
+                                var statusLong = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatLong;
+                                var statusShort = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatShort;
+                                statusLong = statusLong.Replace("<n>", t.ToString());
+                                statusShort = statusShort.Replace("<n>", t.ToString());
+                                statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                game.status = statusLong;
+                                game.statusShort = statusShort;
                             }
                         }
                         basketball.Add(game);
@@ -1534,13 +1529,12 @@ namespace DBUpdater
                 if (qgames.Count() == 0)
                     return;
 
-                var football = new List<Game>();
+                var baseball = new List<Game>();
                 foreach (var item in qgames)
                 {
                     try
                     {
                         var game = new Game("MLB", "baseball");
-                        var description = string.Empty;
                         game.datafeedId = item.gamecode;
                         // The game 1 and game 2 flags are set only for doubleheaders; other games
                         // keep both flags false.
@@ -1549,7 +1543,6 @@ namespace DBUpdater
                             game.doubleHeaderGame1 = (item.doubleHeaderGame == 1) ? true : false;
                             game.doubleHeaderGame2 = (item.doubleHeaderGame == 2) ? true : false;
                         }
-                        DateTime currentTime = DateTime.Now;
                         int year; int month; int day; int hour; int minute;
                         if (int.TryParse((string)item.date.Attribute("year"), out year) &&
                             int.TryParse((string)item.date.Attribute("month"), out month) &&
@@ -1683,25 +1676,25 @@ namespace DBUpdater
                         {
                             if (isTop)
                             {
-                                var statusS = dictFormatStatusBaseball["Top Inning"].formatLong;
-                                var statusSRTStore = dictFormatStatusBaseball["Top Inning"].formatShort;
-                                statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                game.status = statusS;
-                                game.statusShort = statusSRTStore;
+                                var statusLong = dictFormatStatusBaseball["Top Inning"].formatLong;
+                                var statusShort = dictFormatStatusBaseball["Top Inning"].formatShort;
+                                statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                game.status = statusLong;
+                                game.statusShort = statusShort;
                             }
                             else
                             {
-                                var statusS = dictFormatStatusBaseball["Bottom Inning"].formatLong;
-                                var statusSRTStore = dictFormatStatusBaseball["Bottom Inning"].formatShort;
-                                statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                game.status = statusS;
-                                game.statusShort = statusSRTStore;
+                                var statusLong = dictFormatStatusBaseball["Bottom Inning"].formatLong;
+                                var statusShort = dictFormatStatusBaseball["Bottom Inning"].formatShort;
+                                statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                game.status = statusLong;
+                                game.statusShort = statusShort;
                             }
                         }
                         if (game.state == "Final")
@@ -1716,44 +1709,44 @@ namespace DBUpdater
                                 // number, for example inning 10 in game 2 gives "F(10/G2)".
                                 if (game.doubleHeaderGame1)
                                 {
-                                    var statusS = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatLong;
-                                    var statusSRTStore = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatShort;
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusS = statusS.Replace("<m>", "1");
-                                    statusSRTStore = statusSRTStore.Replace("<m>", "1");
-                                    statusS = statusS.Replace("<mth>", listNth[0]);
-                                    statusSRTStore = statusSRTStore.Replace("<mth>", listNth[0]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatLong;
+                                    var statusShort = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusLong = statusLong.Replace("<m>", "1");
+                                    statusShort = statusShort.Replace("<m>", "1");
+                                    statusLong = statusLong.Replace("<mth>", listNth[0]);
+                                    statusShort = statusShort.Replace("<mth>", listNth[0]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else if (game.doubleHeaderGame2)
                                 {
-                                    var statusS = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatLong;
-                                    var statusSRTStore = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatShort;
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusS = statusS.Replace("<m>", "2");
-                                    statusSRTStore = statusSRTStore.Replace("<m>", "2");
-                                    statusS = statusS.Replace("<mth>", listNth[1]);
-                                    statusSRTStore = statusSRTStore.Replace("<mth>", listNth[1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatLong;
+                                    var statusShort = dictFormatStatusBaseball["Final Extra Innings Double Header"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusLong = statusLong.Replace("<m>", "2");
+                                    statusShort = statusShort.Replace("<m>", "2");
+                                    statusLong = statusLong.Replace("<mth>", listNth[1]);
+                                    statusShort = statusShort.Replace("<mth>", listNth[1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else
                                 {
-                                    var statusS = dictFormatStatusBaseball["Final Extra Innings"].formatLong;
-                                    var statusSRTStore = dictFormatStatusBaseball["Final Extra Innings"].formatShort;
-                                    statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatusBaseball["Final Extra Innings"].formatLong;
+                                    var statusShort = dictFormatStatusBaseball["Final Extra Innings"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                    statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                             else
@@ -1763,33 +1756,33 @@ namespace DBUpdater
                                 // Final text set above.
                                 if (game.doubleHeaderGame1)
                                 {
-                                    var statusS = dictFormatStatusBaseball["Final Double Header"].formatLong;
-                                    var statusSRTStore = dictFormatStatusBaseball["Final Double Header"].formatShort;
-                                    statusS = statusS.Replace("<n>", "1");
-                                    statusSRTStore = statusSRTStore.Replace("<n>", "1");
-                                    statusS = statusS.Replace("<nth>", listNth[0]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[0]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatusBaseball["Final Double Header"].formatLong;
+                                    var statusShort = dictFormatStatusBaseball["Final Double Header"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", "1");
+                                    statusShort = statusShort.Replace("<n>", "1");
+                                    statusLong = statusLong.Replace("<nth>", listNth[0]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[0]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                                 else if (game.doubleHeaderGame2)
                                 {
-                                    var statusS = dictFormatStatusBaseball["Final Double Header"].formatLong;
-                                    var statusSRTStore = dictFormatStatusBaseball["Final Double Header"].formatShort;
-                                    statusS = statusS.Replace("<n>", "2");
-                                    statusSRTStore = statusSRTStore.Replace("<n>", "2");
-                                    statusS = statusS.Replace("<nth>", listNth[1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatusBaseball["Final Double Header"].formatLong;
+                                    var statusShort = dictFormatStatusBaseball["Final Double Header"].formatShort;
+                                    statusLong = statusLong.Replace("<n>", "2");
+                                    statusShort = statusShort.Replace("<n>", "2");
+                                    statusLong = statusLong.Replace("<nth>", listNth[1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                         }
-                        football.Add(game);
+                        baseball.Add(game);
                     }
                     catch (Exception ex) { ErrorLog.Log(ErrorLogType.Error, "ReadBaseballScores(): " + ex.Message); }
                 }
-                Globals.db.UpdateGames(football);
+                Globals.db.UpdateGames(baseball);
             }
             catch (Exception ex)
             {
@@ -1838,9 +1831,7 @@ namespace DBUpdater
                     {
                         var game = new Game("NHL", "hockey");
                         var isShootout = false;
-                        var description = string.Empty;
                         game.datafeedId = item.gamecode;
-                        DateTime currentTime = DateTime.Now;
                         int year; int month; int day; int hour; int minute;
                         if (int.TryParse((string)item.date.Attribute("year"), out year) &&
                             int.TryParse((string)item.date.Attribute("month"), out month) &&
@@ -1907,11 +1898,11 @@ namespace DBUpdater
                             game.hRecord = string.Format("{0}-{1}-{2} {3}PTS", wins, loss, otLosses, points);
                         }
 
-                        description = (string)item.gamestate.Attribute("segment-number");
+                        var segmentText = (string)item.gamestate.Attribute("segment-number");
                         int segmentNumber = 0;
                         // A blank or non-numeric segment leaves segmentNumber 0 and the period
                         // blank.
-                        if (description.Length > 0 && int.TryParse(description, out segmentNumber))
+                        if (segmentText.Length > 0 && int.TryParse(segmentText, out segmentNumber))
                         {
                             if (item.playoffs)
                             {
@@ -2016,70 +2007,70 @@ namespace DBUpdater
                                     else if (segmentNumber > 4)
                                     {
                                         var t = segmentNumber - 3;
-                                        var statusS = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatLong;
-                                        var statusSRTStore = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatShort;
-                                        statusS = statusS.Replace("<n>", t.ToString());
-                                        statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                        statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                        statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                        game.status = statusS;
-                                        game.statusShort = statusSRTStore;
+                                        var statusLong = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatLong;
+                                        var statusShort = dictFormatStatus["End of Overtime 2, 3, 4,..."].formatShort;
+                                        statusLong = statusLong.Replace("<n>", t.ToString());
+                                        statusShort = statusShort.Replace("<n>", t.ToString());
+                                        statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                        statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                        game.status = statusLong;
+                                        game.statusShort = statusShort;
                                     }
                                     else
                                     {
-                                        var statusS = dictFormatStatus["End of Period"].formatLong;
-                                        var statusSRTStore = dictFormatStatus["End of Period"].formatShort;
-                                        statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                        statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                        statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                        statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                        game.status = statusS;
-                                        game.statusShort = statusSRTStore;
+                                        var statusLong = dictFormatStatus["End of Period"].formatLong;
+                                        var statusShort = dictFormatStatus["End of Period"].formatShort;
+                                        statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                        statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                        statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                        statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                        game.status = statusLong;
+                                        game.statusShort = statusShort;
                                     }
                                 }
                                 else if (game.gameclock.Length > 0)
                                 {
                                     if (segmentNumber == 4)
                                     {
-                                        var statusS = dictFormatStatus["In Progress Overtime"].formatLong;
-                                        var statusSRTStore = dictFormatStatus["In Progress Overtime"].formatShort;
-                                        statusS = statusS.Replace("<min>", min);
-                                        statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                        statusS = statusS.Replace("<sec>", sec);
-                                        statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                        game.status = statusS;
-                                        game.statusShort = statusSRTStore;
+                                        var statusLong = dictFormatStatus["In Progress Overtime"].formatLong;
+                                        var statusShort = dictFormatStatus["In Progress Overtime"].formatShort;
+                                        statusLong = statusLong.Replace("<min>", min);
+                                        statusShort = statusShort.Replace("<min>", min);
+                                        statusLong = statusLong.Replace("<sec>", sec);
+                                        statusShort = statusShort.Replace("<sec>", sec);
+                                        game.status = statusLong;
+                                        game.statusShort = statusShort;
                                     }
                                     else if (segmentNumber > 4)
                                     {
                                         var t = segmentNumber - 3;
-                                        var statusS = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatLong;
-                                        var statusSRTStore = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatShort;
-                                        statusS = statusS.Replace("<min>", min);
-                                        statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                        statusS = statusS.Replace("<sec>", sec);
-                                        statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                        statusS = statusS.Replace("<n>", t.ToString());
-                                        statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                        statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                        statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                        game.status = statusS;
-                                        game.statusShort = statusSRTStore;
+                                        var statusLong = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatLong;
+                                        var statusShort = dictFormatStatus["In Progress Overtime 2, 3, 4,..."].formatShort;
+                                        statusLong = statusLong.Replace("<min>", min);
+                                        statusShort = statusShort.Replace("<min>", min);
+                                        statusLong = statusLong.Replace("<sec>", sec);
+                                        statusShort = statusShort.Replace("<sec>", sec);
+                                        statusLong = statusLong.Replace("<n>", t.ToString());
+                                        statusShort = statusShort.Replace("<n>", t.ToString());
+                                        statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                        statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                        game.status = statusLong;
+                                        game.statusShort = statusShort;
                                     }
                                     else
                                     {
-                                        var statusS = dictFormatStatus["In Progress Period"].formatLong;
-                                        var statusSRTStore = dictFormatStatus["In Progress Period"].formatShort;
-                                        statusS = statusS.Replace("<min>", min);
-                                        statusSRTStore = statusSRTStore.Replace("<min>", min);
-                                        statusS = statusS.Replace("<sec>", sec);
-                                        statusSRTStore = statusSRTStore.Replace("<sec>", sec);
-                                        statusS = statusS.Replace("<n>", segmentNumber.ToString());
-                                        statusSRTStore = statusSRTStore.Replace("<n>", segmentNumber.ToString());
-                                        statusS = statusS.Replace("<nth>", listNth[segmentNumber - 1]);
-                                        statusSRTStore = statusSRTStore.Replace("<nth>", listNth[segmentNumber - 1]);
-                                        game.status = statusS;
-                                        game.statusShort = statusSRTStore;
+                                        var statusLong = dictFormatStatus["In Progress Period"].formatLong;
+                                        var statusShort = dictFormatStatus["In Progress Period"].formatShort;
+                                        statusLong = statusLong.Replace("<min>", min);
+                                        statusShort = statusShort.Replace("<min>", min);
+                                        statusLong = statusLong.Replace("<sec>", sec);
+                                        statusShort = statusShort.Replace("<sec>", sec);
+                                        statusLong = statusLong.Replace("<n>", segmentNumber.ToString());
+                                        statusShort = statusShort.Replace("<n>", segmentNumber.ToString());
+                                        statusLong = statusLong.Replace("<nth>", listNth[segmentNumber - 1]);
+                                        statusShort = statusShort.Replace("<nth>", listNth[segmentNumber - 1]);
+                                        game.status = statusLong;
+                                        game.statusShort = statusShort;
                                     }
                                 }
                             }
@@ -2103,14 +2094,14 @@ namespace DBUpdater
                                 else
                                 {
                                     var t = segmentNumber - 3;
-                                    var statusS = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatLong;
-                                    var statusSRTStore = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatShort;
-                                    statusS = statusS.Replace("<n>", t.ToString());
-                                    statusSRTStore = statusSRTStore.Replace("<n>", t.ToString());
-                                    statusS = statusS.Replace("<nth>", listNth[t - 1]);
-                                    statusSRTStore = statusSRTStore.Replace("<nth>", listNth[t - 1]);
-                                    game.status = statusS;
-                                    game.statusShort = statusSRTStore;
+                                    var statusLong = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatLong;
+                                    var statusShort = dictFormatStatus["Final Overtime 2, 3, 4,..."].formatShort;
+                                    statusLong = statusLong.Replace("<n>", t.ToString());
+                                    statusShort = statusShort.Replace("<n>", t.ToString());
+                                    statusLong = statusLong.Replace("<nth>", listNth[t - 1]);
+                                    statusShort = statusShort.Replace("<nth>", listNth[t - 1]);
+                                    game.status = statusLong;
+                                    game.statusShort = statusShort;
                                 }
                             }
                         }
