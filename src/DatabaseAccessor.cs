@@ -582,11 +582,10 @@ namespace DBUpdater
             try
             {
                 // Final or Cancelled games that started before yesterday are never written,
-                // neither inserted nor updated. If gamestart cannot be converted, the game is
-                // skipped as well, so a bad date never creates a row.
+                // neither inserted nor updated.
                 if (game.state == "Final" || game.state == "Cancelled")
                 {
-                    DateTime gameDate = Convert.ToDateTime(game.gamestart);
+                    DateTime gameDate = game.gamestart;
                     DateTime yesterdayDate = DateTime.Today.AddDays(-1);
                     // Only the date parts are compared. A final game from any time yesterday is
                     // still processed, and one from the day before is not.

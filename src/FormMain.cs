@@ -26,7 +26,7 @@ namespace DBUpdater
         private MySqlCommand m_dbCommand = new MySqlCommand();
 
         // Read Stats feed thread
-        private SocketWorker m_sockerWorker = new SocketWorker();
+        private SocketWorker m_socketWorker = new SocketWorker();
 
         private bool m_ignoreEvents;
 
@@ -348,7 +348,7 @@ namespace DBUpdater
             // result and loads the content groups before closing it.
             DBConnect();
 
-            m_statsOK = m_sockerWorker.TestConnection();
+            m_statsOK = m_socketWorker.TestConnection();
 
             m_upToDate = CheckForUpdates.IsUpToDate(Application.ProductName, Application.ProductVersion);
             if (!m_upToDate)
@@ -415,7 +415,7 @@ namespace DBUpdater
             Globals.DatafeedUserid = this.textBoxUserid.Text;
             Globals.DatafeedPassword = this.textBoxPassword.Text;
 
-            bool succeeded = m_sockerWorker.TestConnection();
+            bool succeeded = m_socketWorker.TestConnection();
             ToggleStatsStatus(succeeded);
             MessageBox.Show((succeeded) ? "Successful connection to Stats." : "Could not connect to Stats.");
 
@@ -426,7 +426,7 @@ namespace DBUpdater
 
         private void bgWorkerReadFeed_DoWork(object sender, DoWorkEventArgs e)
         {
-            m_sockerWorker.Read(bgWorkerReadFeed);
+            m_socketWorker.Read(bgWorkerReadFeed);
         }
 
         private void bgWorkerReadFeed_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -94,11 +94,11 @@ namespace DBUpdater
             try
             {
                 // Each prompt is assumed to arrive within a single receive of up to 255 bytes.
-                byte[] m_DataBuffer = new byte[255];
-                socket.Receive(m_DataBuffer);
+                byte[] dataBuffer = new byte[255];
+                socket.Receive(dataBuffer);
 
-                ErrorLog.Log(ErrorLogType.Status, Encoding.ASCII.GetString(m_DataBuffer));
-                if (Encoding.ASCII.GetString(m_DataBuffer).StartsWith("Logon:"))
+                ErrorLog.Log(ErrorLogType.Status, Encoding.ASCII.GetString(dataBuffer));
+                if (Encoding.ASCII.GetString(dataBuffer).StartsWith("Logon:"))
                 {
                     socket.Send(Encoding.ASCII.GetBytes(Globals.DatafeedUserid + "\r\n"));
                 }
@@ -107,9 +107,9 @@ namespace DBUpdater
                     return false;
                 }
 
-                socket.Receive(m_DataBuffer);
-                ErrorLog.Log(ErrorLogType.Status, Encoding.ASCII.GetString(m_DataBuffer));
-                if (Encoding.ASCII.GetString(m_DataBuffer).StartsWith("Password:"))
+                socket.Receive(dataBuffer);
+                ErrorLog.Log(ErrorLogType.Status, Encoding.ASCII.GetString(dataBuffer));
+                if (Encoding.ASCII.GetString(dataBuffer).StartsWith("Password:"))
                 {
                     socket.Send(Encoding.ASCII.GetBytes(Globals.DatafeedPassword + "\r\n"));
                 }
@@ -118,16 +118,16 @@ namespace DBUpdater
                     return false;
                 }
 
-                socket.Receive(m_DataBuffer);
-                ErrorLog.Log(ErrorLogType.Status, Encoding.ASCII.GetString(m_DataBuffer));
-                if (!(Encoding.ASCII.GetString(m_DataBuffer).StartsWith("Logon Successful")))
+                socket.Receive(dataBuffer);
+                ErrorLog.Log(ErrorLogType.Status, Encoding.ASCII.GetString(dataBuffer));
+                if (!(Encoding.ASCII.GetString(dataBuffer).StartsWith("Logon Successful")))
                 {
                     return false;
                 }
 
                 // Seeds the buffer with the last reply; it holds no ##BEGIN, so GetXml skips it
                 // until data arrives.
-                m_XmlString = Encoding.ASCII.GetString(m_DataBuffer);
+                m_XmlString = Encoding.ASCII.GetString(dataBuffer);
             }
             catch (Exception e)
             {
@@ -238,14 +238,14 @@ namespace DBUpdater
                                     m_lastRead = DateTime.Now;
                                     // Reads only what is already queued, so Receive does not
                                     // block.
-                                    byte[] m_DataBuffer = new byte[O_Socket.Available];
-                                    O_Socket.Receive(m_DataBuffer);                                    
+                                    byte[] dataBuffer = new byte[O_Socket.Available];
+                                    O_Socket.Receive(dataBuffer);                                    
 
                                     string xml;
                                     // Frames are decoded as UTF-8, although the login prompts are
                                     // read as ASCII.
-                                    char[] chars = new char[decoder.GetCharCount(m_DataBuffer, 0, m_DataBuffer.Length)];
-                                    decoder.GetChars(m_DataBuffer, 0, m_DataBuffer.Length, chars, 0);
+                                    char[] chars = new char[decoder.GetCharCount(dataBuffer, 0, dataBuffer.Length)];
+                                    decoder.GetChars(dataBuffer, 0, dataBuffer.Length, chars, 0);
                                     m_XmlString += new string(chars);
 
                                     // One read can hold several frames, so they are drained until
